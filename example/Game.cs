@@ -78,7 +78,8 @@ public static class Game
             }
             catch (Exception e)
             {
-                Console.WriteLine("Error: " + (e.InnerException ?? e).GetType().Name + ": " + (e.InnerException ?? e).Message);
+                Exception error = e.InnerException ?? e;
+                Console.WriteLine("Error: " + error.GetType().Name + ": " + error.Message);
             }
         }
         Player.Frame();
