@@ -15,49 +15,48 @@ public class LevelsManager : MonoBehaviour
     {
 
         // GetInt returns 0 when UnlockLevel was never saved, so on a fresh install no button here
-        // is enabled. Each check is an exact match, so UnlockLevel 4 enables b4 only and every
-        // other button keeps its scene setting.
-        if (PlayerPrefs.GetInt("UnlockLevel") == 2)
+        // is enabled. UnlockLevel 4 enables b2 to b4, and every later button keeps its scene setting.
+        if (PlayerPrefs.GetInt("UnlockLevel") >= 2)
         {
             b2.interactable = true;
         }
 
-        if (PlayerPrefs.GetInt("UnlockLevel") == 3)
+        if (PlayerPrefs.GetInt("UnlockLevel") >= 3)
         {
             b3.interactable = true;
         }
 
-        if (PlayerPrefs.GetInt("UnlockLevel") == 4)
+        if (PlayerPrefs.GetInt("UnlockLevel") >= 4)
         {
             b4.interactable = true;
         }
 
-        if (PlayerPrefs.GetInt("UnlockLevel") == 5)
+        if (PlayerPrefs.GetInt("UnlockLevel") >= 5)
         {
             b5.interactable = true;
         }
 
-        if (PlayerPrefs.GetInt("UnlockLevel") == 6)
+        if (PlayerPrefs.GetInt("UnlockLevel") >= 6)
         {
             b6.interactable = true;
         }
 
-        if (PlayerPrefs.GetInt("UnlockLevel") == 7)
+        if (PlayerPrefs.GetInt("UnlockLevel") >= 7)
         {
             b7.interactable = true;
         }
 
-        if (PlayerPrefs.GetInt("UnlockLevel") == 8)
+        if (PlayerPrefs.GetInt("UnlockLevel") >= 8)
         {
             b8.interactable = true;
         }
 
-        if (PlayerPrefs.GetInt("UnlockLevel") == 9)
+        if (PlayerPrefs.GetInt("UnlockLevel") >= 9)
         {
             b9.interactable = true;
         }
 
-        if (PlayerPrefs.GetInt("UnlockLevel") == 10)
+        if (PlayerPrefs.GetInt("UnlockLevel") >= 10)
         {
             b10.interactable = true;
         }

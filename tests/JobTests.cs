@@ -150,14 +150,14 @@ public class JobTests
     }
 
     [Theory]
-    [InlineData(4, "Level4")]
-    [InlineData(0, null)]
-    public void SavedUnlockLevelEnablesItsButtonOnly(int unlockLevel, string button)
+    [InlineData(4, "Level2", "Level3", "Level4")]
+    [InlineData(0)]
+    public void SavedUnlockLevelEnablesTheButtonsUpToIt(int unlockLevel, params string[] buttons)
     {
         if (unlockLevel != 0) PlayerPrefs.SetInt("UnlockLevel", unlockLevel);
         Play();
         var enabled = UnityEngine.Object.FindObjectsOfType(typeof(Button)).Cast<Button>().Where(b => b.interactable);
-        Assert.Equal(button == null ? new string[0] : new[] { button }, enabled.Select(b => b.gameObject.name));
+        Assert.Equal(buttons, enabled.Select(b => b.gameObject.name));
     }
 
     [Theory]
