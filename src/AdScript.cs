@@ -352,6 +352,7 @@ public class AdScript : MonoBehaviour
         if (interstitalAd.IsLoaded())
         {
             interstitalAd.Show();
+            LoadInterstitialAds();
         }
         else if (Advertisement.IsReady())
         {

@@ -136,7 +136,8 @@ public class JobTests
     [InlineData("interstitial", UnityAds)]
     public void LevelFailShowsInterstitialElseUnityAdsButNoRewarded(string noFill, string ad)
     {
-        Assert.Equal(new[] { ad }, AdsShown(noFill, "AdScript.ShowAdLevelFailORExitORLoading"));
+        string press = "AdScript.ShowAdLevelFailORExitORLoading";
+        Assert.Equal(new[] { ad, ad }, AdsShown(noFill, press, press));
     }
 
     [Theory]
