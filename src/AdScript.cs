@@ -81,7 +81,7 @@ public class AdScript : MonoBehaviour
     }
     public void ShowTopCenterBanner()
     {
-        Request_TopCenter_Banner(AdSize.Banner, AdPosition.Center);
+        Request_TopCenter_Banner(AdSize.Banner, AdPosition.Top);
     }
 
 

@@ -89,7 +89,7 @@ public class JobTests
         {
             ("RemoveTopRightBanner", "(MediumRectangle at Bottom,"), ("RemoveTopLeft", "(Banner at TopLeft,"),
             ("RemoveTopSmartBanner", "(SmartBanner at TopSmart,"), ("RemoveBottomLeft", "(MediumRectangle at BottomLeft,"),
-            ("RemoveBottomRight", "(MediumRectangle at BottomRight,"), ("RemoveTopCenter", "(Banner at Center,"),
+            ("RemoveBottomRight", "(MediumRectangle at BottomRight,"), ("RemoveTopCenter", "(Banner at Top,"),
         };
         foreach (var slot in slots)
             Assert.Contains(slot.banner, Assert.Single(Press("AdScript." + slot.remove)));
