@@ -127,47 +127,54 @@ public class AdScript : MonoBehaviour
 
     #region Banners 
     /// <summary>
-    /// Each Request_ method replaces its field, so the matching Remove method only reaches the
-    /// newest view for that slot.
+    /// Each Request_ method destroys the view already in its field before replacing it, so a slot
+    /// holds at most one banner.
     /// </summary>
     public void Request_Banner(AdSize adSize, AdPosition pos)
     {
+        if (bannerView != null) bannerView.Destroy();
         bannerView = new BannerView(BannerAD_ID, adSize, pos);
         AdRequest requests = new AdRequest.Builder().Build();
         bannerView.LoadAd(requests);
     }
     void Request_TopLeft_Banner(AdSize adSize, AdPosition pos)
     {
+        if (TopLeftBannerView != null) TopLeftBannerView.Destroy();
         TopLeftBannerView = new BannerView(BannerAD_ID, adSize, pos);
         AdRequest requests = new AdRequest.Builder().Build();
         TopLeftBannerView.LoadAd(requests);
     }
     void Request_BottomLeft(AdSize adSize, AdPosition pos)
     {
+        if (BottomLeftBannerView != null) BottomLeftBannerView.Destroy();
         BottomLeftBannerView = new BannerView(BannerAD_ID, adSize, pos);
         AdRequest requests = new AdRequest.Builder().Build();
         BottomLeftBannerView.LoadAd(requests);
     }
     void Request_Top_Right_Banner(AdSize adSize,AdPosition pos)
     {
+        if (TopRightBannerView != null) TopRightBannerView.Destroy();
         TopRightBannerView = new BannerView(BannerAD_ID,adSize,pos);
         AdRequest requests = new AdRequest.Builder().Build();
         TopRightBannerView.LoadAd(requests);
     }
     void Request_BottomRight(AdSize adSize, AdPosition pos)
     {
+        if (BottomRightBannerView != null) BottomRightBannerView.Destroy();
         BottomRightBannerView = new BannerView(BannerAD_ID, adSize, pos);
         AdRequest requests = new AdRequest.Builder().Build();
         BottomRightBannerView.LoadAd(requests);
     }
     void Request_TopSmart_Banner(AdSize adSize, AdPosition pos)
     {
+        if (TopSmartBannerView != null) TopSmartBannerView.Destroy();
         TopSmartBannerView = new BannerView(BannerAD_ID, adSize, pos);
         AdRequest requests = new AdRequest.Builder().Build();
         TopSmartBannerView.LoadAd(requests);
     }
     void Request_TopCenter_Banner(AdSize adSize, AdPosition pos)
     {
+        if (TopCenterBannerView != null) TopCenterBannerView.Destroy();
         TopCenterBannerView = new BannerView(BannerAD_ID, adSize, pos);
         AdRequest requests = new AdRequest.Builder().Build();
         TopCenterBannerView.LoadAd(requests);
