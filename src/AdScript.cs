@@ -36,8 +36,7 @@ public class AdScript : MonoBehaviour
         MobileAds.Initialize(app_ID);
         // TestAD also puts Unity Ads in test mode.
         Advertisement.Initialize(Unity_AD_ID, TestAD);
-        // No rewarded ad is created here; LoadRewardedAd must run before any method that reads
-        // rewardedAds.
+        // No rewarded ad is created here, so none is shown until LoadRewardedAd runs.
         LoadInterstitialAds();
         // Creates the shared bannerView at the top, so RemoveBanner and ShowBanner have a view to
         // destroy from the start.
@@ -341,7 +340,7 @@ public class AdScript : MonoBehaviour
             interstitalAd.Show();
             LoadInterstitialAds();
         }
-        else if (rewardedAds.IsLoaded())
+        else if (rewardedAds != null && rewardedAds.IsLoaded())
         {
             rewardedAds.Show();
             LoadRewardedAd();
@@ -376,7 +375,7 @@ public class AdScript : MonoBehaviour
     }
     public void ShowRewardedVideo()
     {
-        if (rewardedAds.IsLoaded())
+        if (rewardedAds != null && rewardedAds.IsLoaded())
         {
             rewardedAds.Show();
             LoadRewardedAd();

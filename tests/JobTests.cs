@@ -131,6 +131,13 @@ public class JobTests
         Assert.Equal(ad == null ? new string[0] : new[] { ad, ad }, shown);
     }
 
+    [Fact]
+    public void BeforeAnyRewardedLoadLevelCompleteFallsBackToUnityAdsAndNoVideoShows()
+    {
+        Environment.SetEnvironmentVariable("ADS_NO_FILL", "interstitial");
+        Assert.Equal(new[] { UnityAds }, Play("AdScript.ShowAdOnLevelCompleteOrPause", "AdScript.ShowRewardedVideo"));
+    }
+
     [Theory]
     [InlineData(null, Interstitial)]
     [InlineData("interstitial", UnityAds)]
