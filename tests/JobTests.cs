@@ -8,7 +8,7 @@ using Xunit;
 // The engine stand-in is one shared state, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The jobs of shared/DESIGN.md, run through the start's scene and button presses.</summary>
+/// <summary>The game's jobs and their branches, run through the start's scene and button presses.</summary>
 public class JobTests
 {
     const string Android = "Android call: com.unity3d.player.UnityPlayer.currentActivity.chaping()";
